@@ -12,6 +12,13 @@ namespace samm_componentes
 {
     public partial class controles_seg_doc_documento_cotizacion : samm_web.formularioASCX
     {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (!IsPostBack)
+            {
+                s_controlesEdicion();
+            }
+        }
         /// <summary>
         /// Sets up the quote form. A new record (id 0) gets all its defaults here, and those
         /// defaults can be taken from the generating document. Adicion and Consulta only change
@@ -162,7 +169,7 @@ namespace samm_componentes
         }
         /// <summary>
         /// Narrows the priority list to the priorities configured for the chosen subtype. If none
-        /// are configured, the previous temporary filter stays and the list is rebound with it.
+        /// are configured, the temporary filter is cleared and the list shows all of them again.
         /// </summary>
         protected void bus_subtipoDocumento_seleccionar(object sender, EventArgs e)
         {
@@ -173,6 +180,10 @@ namespace samm_componentes
                 if (vDttPrioridad.Rows.Count > 0)
                 {
                     bus_prioridadDocumento.a_str_filtroTemporal = " id in (" + samm_logica.Miscelanea.f_str_campoToComas(vDttPrioridad, "id_prioridadDocumento", ",") + " )";
+                }
+                else
+                {
+                    bus_prioridadDocumento.a_str_filtroTemporal = "";
                 }
                 bus_prioridadDocumento.s_enlazar();
             }
@@ -371,8 +382,8 @@ namespace samm_componentes
             return res;
         }
         /// <summary>
-        /// Returns "1 = 1" in every case. Callers append it with " and ", so the SQL stays valid
-        /// whatever the queries inside compute.
+        /// Returns "columna in (...)" with the branches associated with a commercial user, else
+        /// "1 = 1". Callers append it with " and ".
         /// </summary>
         private string f_str_filtroSucursal(string p_str_columna)
         {
@@ -384,6 +395,10 @@ namespace samm_componentes
                 if (dttTareas.Rows.Count <= 0)
                 {
                     dttTareas = ter_contacto_sucursal.f_dttter_contacto_sucursales(" ter_contacto_id_tercero in (select id_tercero from ter_contacto where id_usuario =  " + samm_web.web.f_int_usuarioActual() + " and active=1) ", "id_sucursal", "distinct id_sucursal", samm_logica.Aplicacion.f_bol_tablaMultiempresa("ter_sucursal") ? samm_web.web.f_str_empresaActual() : "");
+                }
+                if (dttTareas.Rows.Count > 0)
+                {
+                    varFiltro = p_str_columna + " in (" + samm_logica.Miscelanea.f_str_campoToComas(dttTareas, "id_sucursal", ",") + ")";
                 }
             }
             res = varFiltro;
@@ -458,7 +473,9 @@ namespace samm_componentes
         public void s_llenarcontroles(ter_contacto p_obj)
         {
             ter_contacto vObj_Adicion = p_obj;
-            
+            this.txt_contacto.Text = vObj_Adicion.a_str_contacto;
+            this.txt_cargo.Text = vObj_Adicion.a_str_cargo;
+            this.txt_email.Text = vObj_Adicion.a_str_email;
             vObj_Adicion = null;
         }
         protected void bus_equipo_seleccionar(object sender, EventArgs e)
@@ -496,6 +513,68 @@ namespace samm_componentes
                     bus_equipo.a_str_filtros = "id in (select id_equipo from equ_detalleAlquiler where active = 1 and [id_documento.alquiler] = " + vObjDocAlq.a_int_id + " and estadoalquiler Between 1 and 2) and " + f_str_filtroSucursal("id_sucursal");
                 }
             }
+        }
+        private void s_habilitarCalculoFechaLimite()
+        {
+            this.bus_prioridadDocumento.a_bol_postBack = true;
+        }
+        private void s_filtroContacto(string p_str_filtro)
+        {
+            this.busContactos.a_str_filtroTemporal = p_str_filtro;
+        }
+        /// <summary>
+        /// Lists the requests of the chosen equipment and, when asked, fills the form from it.
+        /// </summary>
+        public void s_bus_equipo(bool p_bol_llenarControles)
+        {
+            this.eqSols.a_ind_idEquipo = bus_equipo.ValorSeleccionado;
+            this.eqSols.s_enlazar();
+            if (p_bol_llenarControles)
+            {
+                s_llenarcontroles(new equ_equipo(bus_equipo.ValorSeleccionado, -1));
+            }
+        }
+        /// <summary>
+        /// Limits the equipment to the chosen branch and the contacts to its active contacts (child
+        /// users: no branch restriction), and flags a blocked branch.
+        /// </summary>
+        public void s_bus_sucursal(bool p_bol_llenarControles)
+        {
+            bus_equipo.a_str_parametros = ("&ter=" + bus_tercero_cliente.ValorSeleccionado + "&suc=" + bus_sucursal.ValorSeleccionado + "&sol=1");
+            busContactos.a_str_parametros = ("&ter=" + bus_tercero_cliente.ValorSeleccionado + "&suc=" + bus_sucursal.ValorSeleccionado);
+            bus_equipo.a_str_filtros = "id_sucursal=" + bus_sucursal.ValorSeleccionado;
+            bus_equipo.s_enlazar();
+            ter_sucursal vObjSucursal = new ter_sucursal(bus_sucursal.ValorSeleccionado, -1);
+            lbl_sucursalBloqueado.Visible = vObjSucursal.a_int_id_estadoTercero > (int)(samm_logica.enu_estadoTercero.Habilitado);
+            if (lbl_sucursalBloqueado.Visible)
+            {
+                lbl_sucursalBloqueado.Text = samm_web.web.f_str_textoDesdeArchivoRecurso("res_etiquetas_ort", "sucursalBloqueado") + new ter_estadoTercero(vObjSucursal.a_int_id_estadoTercero, -1).a_str_estadoTercero;
+            }
+            if (samm_logica.Aplicacion.f_bol_usuarioHijo(samm_web.web.f_int_usuarioActual()))
+            {
+                s_filtroContacto("");
+            }
+            else
+            {
+                s_filtroContacto(" id in (select id_contacto from ter_contacto_sucursal where active =1 and id_sucursal=" + bus_sucursal.ValorSeleccionado + " )  ");
+            }
+            busContactos.s_enlazar();
+        }
+        public void s_llenarcontroles(ter_sucursal p_obj)
+        {
+            this.txt_contacto.Text = p_obj.a_str_contacto;
+            this.txt_email.Text = p_obj.a_str_email;
+        }
+        /// <summary>
+        /// Takes the client of the "src" document and lists the quote subtypes with no default.
+        /// </summary>
+        private void s_precargarInfo()
+        {
+            doc_documento vObjDoc = new doc_documento(Convert.ToInt32(Request.QueryString["src"]), -1);
+            bus_tercero_cliente.ValorSeleccionado = vObjDoc.a_int_id_tercero_cliente;
+            s_bus_tercero(true);
+            bus_subtipoDocumento.a_str_filtros = base.f_str_obtenerFiltroDocumento(samm_logica.enu_tipoDocumento.Cotizacion);
+            bus_subtipoDocumento.s_enlazar();
         }
     }
 }
