@@ -1,22 +1,22 @@
 -- Schema of the quote form's database (SQLite); ./start creates App_Data/datos.db from it.
 create table gen_config (id integer primary key, config text, modulo text, valor text, eid text);
-create table doc_subtipoDocumento (id integer primary key, subtipoDocumento text, id_tipoDocumento int, prefijo text, predeterminado bit default 0);
-create table doc_documento (id integer primary key, numero text, id_tercero_cliente int default 0, id_documento int default 0, id_subtipoDocumento int, eid text);
+create table doc_subtipoDocumento (id integer primary key, subtipoDocumento text, id_tipoDocumento int, prefijo text, predeterminado bit);
+create table doc_documento (id integer primary key, numero text, id_tercero_cliente int, id_documento int, id_subtipoDocumento int, eid text);
 create table [doc_documento.cotizacion] (id integer primary key, id_usuario_asesor int, version int);
 create table [doc_documento.ot] (id integer primary key, id_sucursal int, id_equipo int);
 create table [doc_documento.solicitud] (id integer primary key, id_sucursal int, id_equipo int);
 create table [doc_documento.alquiler] (id integer primary key);
 create table doc_prioridadDocumento (id integer primary key, prioridadDocumento text, tiempoRespuesta int, id_tipoDocumento int);
 create table doc_prioridadSubtipoDocumento (id integer primary key, id_subtipoDocumento int, id_prioridadDocumento int, eid text);
-create table seg_cargo (id integer primary key, cargo text, esComercial bit default 0, esCotClientesAsociados bit default 0);
-create table seg_usuario (id integer primary key, usuario text, id_cargo int, id_perfil int, id_usuarioPadre int default 0);
+create table seg_cargo (id integer primary key, cargo text, esComercial bit, esCotClientesAsociados bit);
+create table seg_usuario (id integer primary key, usuario text, id_cargo int, id_perfil int, id_usuarioPadre int);
 create table ter_estadoTercero (id integer primary key, estadoTercero text);
-create table ter_tercero (id integer primary key, tercero text, id_estadoTercero int default 1, contacto text, email text, eid text);
-create table ter_sucursal (id integer primary key, sucursal text, id_tercero int, id_estadoTercero int default 1, contacto text, email text, eid text);
-create table ter_contacto (id integer primary key, contacto text, cargo text, email text, id_tercero int, id_usuario int not null default 0, active bit default 1, eid text);
-create table ter_contacto_sucursal (id integer primary key, id_contacto int, id_sucursal int, active bit default 1);
+create table ter_tercero (id integer primary key, tercero text, id_estadoTercero int, contacto text, email text, eid text);
+create table ter_sucursal (id integer primary key, sucursal text, id_tercero int, id_estadoTercero int, contacto text, email text, eid text);
+create table ter_contacto (id integer primary key, contacto text, cargo text, email text, id_tercero int, id_usuario int not null default 0, active bit, eid text);
+create table ter_contacto_sucursal (id integer primary key, id_contacto int, id_sucursal int, active bit);
 create table equ_equipo (id integer primary key, equipo text, id_tercero int, id_sucursal int, nombreContacto text, id_tercero_servicio int);
-create table equ_detalleAlquiler (id integer primary key, id_equipo int, [id_documento.alquiler] int, estadoalquiler int, active bit default 1);
+create table equ_detalleAlquiler (id integer primary key, id_equipo int, [id_documento.alquiler] int, estadoalquiler int, active bit);
 
 create view v_ter_contacto as
     select c.*, u.id_perfil as seg_usuario_id_perfil from ter_contacto c left join seg_usuario u on u.id = c.id_usuario;

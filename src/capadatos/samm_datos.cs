@@ -9,9 +9,7 @@ namespace capadatos.samm_datos
         public string a_str_eid;
         public doc_documento(int p_int_id, int p_int_idUsuario) : base("doc_documento", p_int_id) { }
 
-        /// <summary>
-        /// The document type of the document's subtype (0 when none).
-        /// </summary>
+        // The document type of the document's subtype (0 when none).
         public int a_int_id_tipodocumento()
         {
             DataTable vDttSubtipo = f_dtt_consulta("select id_tipoDocumento from doc_subtipoDocumento where id = @p0", a_int_id_subtipoDocumento);

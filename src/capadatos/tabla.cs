@@ -6,32 +6,23 @@ using System.Reflection;
 
 namespace capadatos
 {
-    /// <summary>
-    /// Base of the table classes: loads one row by id into the public fields named
-    /// a_<type>_<column>. With no row the fields keep their defaults.
-    /// </summary>
+    // Base of the table classes: loads one row by id into the public fields named a_<type>_<column>. With no row the fields keep their defaults.
     public class tabla
     {
         public tabla(string p_str_tabla, int p_int_id)
         {
             DataTable vDttFila = f_dtt_consulta("select * from [" + p_str_tabla + "] where id = @p0", p_int_id);
-            if (vDttFila.Rows.Count == 0)
-            {
-                return;
-            }
             foreach (FieldInfo vObjCampo in GetType().GetFields())
             {
                 string vStrColumna = vObjCampo.Name.Substring(6);
-                if (vDttFila.Columns.Contains(vStrColumna) && vDttFila.Rows[0][vStrColumna] != DBNull.Value)
+                if (vDttFila.Rows.Count > 0 && vDttFila.Columns.Contains(vStrColumna) && vDttFila.Rows[0][vStrColumna] != DBNull.Value)
                 {
                     vObjCampo.SetValue(this, Convert.ChangeType(vDttFila.Rows[0][vStrColumna], vObjCampo.FieldType));
                 }
             }
         }
 
-        /// <summary>
-        /// Runs the SQL on the "datos" connection; the values go in as @p0, @p1...
-        /// </summary>
+        // Runs the SQL on the "datos" connection; the values go in as @p0, @p1...
         public static DataTable f_dtt_consulta(string p_str_sql, params object[] p_obj_valores)
         {
             ConnectionStringSettings vObjCadena = ConfigurationManager.ConnectionStrings["datos"];
@@ -56,9 +47,7 @@ namespace capadatos
             }
         }
 
-        /// <summary>
-        /// select campos|* from tabla where (filtro) [and eid = @p0] [order by orden]
-        /// </summary>
+        // select campos|* from tabla where (filtro) [and eid = @p0] [order by orden]
         public static DataTable f_dtt_listar(string p_str_tabla, string p_str_filtro, string p_str_orden, string p_str_campos, string p_str_eid)
         {
             string vStrSql = "select " + (string.IsNullOrEmpty(p_str_campos) ? "*" : p_str_campos) + " from [" + p_str_tabla + "] where (" + p_str_filtro + ")";

@@ -1,15 +1,13 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
+using System.Linq;
 using System.Web.UI.WebControls;
 using capadatos;
 
 namespace samm_componentes
 {
-    /// <summary>
-    /// Base of the pickers and the date box: one input, which can be disabled and required in a validation group.
-    /// </summary>
+    // Base of the pickers and the date box: one input, which can be disabled and required in a validation group.
     public abstract class controlFormulario : CompositeControl
     {
         protected WebControl a_obj_entrada;
@@ -57,10 +55,8 @@ namespace samm_componentes
         }
     }
 
-    /// <summary>
-    /// A list over a_str_tabla showing a_str_campoTexto. The chosen value is kept in view state and
-    /// selected once the list is bound; a value that the bound list lacks becomes none.
-    /// </summary>
+    // A list over a_str_tabla showing a_str_campoTexto. The value is kept in view state and selected
+    // once the list is bound; a value that the bound list lacks becomes none.
     public abstract class lista : controlFormulario
     {
         private ListControl a_obj_lista;
@@ -144,9 +140,7 @@ namespace samm_componentes
             get { return a_obj_lista.SelectedItem == null ? "" : a_obj_lista.SelectedItem.Text; }
         }
 
-        /// <summary>
-        /// Binds the list with (a_str_filtros) and (a_str_filtroTemporal) and selects the value again.
-        /// </summary>
+        // Binds the list with (a_str_filtros) and (a_str_filtroTemporal) and selects the value again.
         public void s_enlazar()
         {
             EnsureChildControls();
@@ -169,9 +163,7 @@ namespace samm_componentes
             s_seleccionar();
         }
 
-        /// <summary>
-        /// Empties the list and its value; it binds itself again before rendering.
-        /// </summary>
+        // Empties the list and its value; it binds itself again before rendering.
         public void s_limpiar()
         {
             EnsureChildControls();
@@ -192,15 +184,8 @@ namespace samm_componentes
 
         private string f_str_leerSeleccion()
         {
-            List<string> vLstValores = new List<string>();
-            foreach (ListItem vObjItem in a_obj_lista.Items)
-            {
-                if (vObjItem.Selected)
-                {
-                    vLstValores.Add(vObjItem.Value);
-                }
-            }
-            return vLstValores.Count > 0 ? string.Join(",", vLstValores) : a_str_valorVacio;
+            string vStrValores = string.Join(",", a_obj_lista.Items.Cast<ListItem>().Where(vObjItem => vObjItem.Selected).Select(vObjItem => vObjItem.Value));
+            return vStrValores.Length > 0 ? vStrValores : a_str_valorVacio;
         }
 
         private void s_cambiar(object sender, EventArgs e)
@@ -220,12 +205,16 @@ namespace samm_componentes
                 s_enlazar();
             }
             a_obj_lista.AutoPostBack = a_bol_postBack;
+            // Mono renders a disabled list without the attribute.
+            a_obj_lista.Attributes.Remove("disabled");
+            if (a_bol_deshabilitar)
+            {
+                a_obj_lista.Attributes.Add("disabled", "disabled");
+            }
         }
     }
 
-    /// <summary>
-    /// Drop-down picker; ValorSeleccionado is the chosen id, -1 for none.
-    /// </summary>
+    // Drop-down picker; ValorSeleccionado is the chosen id, -1 for none.
     public class buscador : lista
     {
         public buscador() : base(new DropDownList(), "-1") { }
@@ -237,9 +226,7 @@ namespace samm_componentes
         }
     }
 
-    /// <summary>
-    /// Multi-select picker; ValorSeleccionado is the chosen ids, comma-separated.
-    /// </summary>
+    // Multi-select picker; ValorSeleccionado is the chosen ids, comma-separated.
     public class buscadorMultiple : lista
     {
         public buscadorMultiple() : base(new ListBox { SelectionMode = ListSelectionMode.Multiple }, "") { }
@@ -251,9 +238,7 @@ namespace samm_componentes
         }
     }
 
-    /// <summary>
-    /// Text box for a date and time (yyyy-MM-dd HH:mm); DateTime.MinValue when empty.
-    /// </summary>
+    // Text box for a date and time (yyyy-MM-dd HH:mm); DateTime.MinValue when empty.
     public class fecha : controlFormulario
     {
         public fecha() : base(new TextBox(), "") { }
@@ -273,9 +258,7 @@ namespace samm_componentes
         }
     }
 
-    /// <summary>
-    /// Links to the requests of an equipment (-1 lists none), each opening a quote generated from it.
-    /// </summary>
+    // Links to the requests of an equipment (-1 lists none), each opening a quote generated from it.
     public class lnk_Documento : BulletedList
     {
         public lnk_Documento()

@@ -1,6 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using capadatos;
 using capadatos.samm_datos;
 
@@ -13,9 +13,7 @@ namespace samm_logica
 
     public static class Aplicacion
     {
-        /// <summary>
-        /// The value of a general setting, "" when it is not configured.
-        /// </summary>
+        // The value of a general setting, "" when it is not configured.
         public static string f_str_parametroGeneral(string p_str_config, string p_str_modulo, string p_str_eid)
         {
             DataTable vDttConfig = tabla.f_dtt_consulta("select valor from gen_config where config = @p0 and modulo = @p1 and eid = @p2", p_str_config, p_str_modulo, p_str_eid);
@@ -27,9 +25,7 @@ namespace samm_logica
             return new seg_usuario(p_int_idUsuario, p_int_idUsuario).a_int_id_usuarioPadre > 0;
         }
 
-        /// <summary>
-        /// A table is kept per company when it has an eid column.
-        /// </summary>
+        // A table is kept per company when it has an eid column.
         public static bool f_bol_tablaMultiempresa(string p_str_tabla)
         {
             return tabla.f_dtt_listar(p_str_tabla, "1 = 0", "", "", "").Columns.Contains("eid");
@@ -38,9 +34,7 @@ namespace samm_logica
 
     public static class Tercero
     {
-        /// <summary>
-        /// True when an active contact of the client belongs to the user.
-        /// </summary>
+        // True when an active contact of the client belongs to the user.
         public static bool f_bln_usuarioAsignado(int p_int_idTercero, int p_int_idUsuario, string p_str_eid)
         {
             return tabla.f_dtt_consulta("select id from ter_contacto where id_tercero = @p0 and id_usuario = @p1 and active = 1 and (@p2 = '' or eid = @p2)", p_int_idTercero, p_int_idUsuario, p_str_eid ?? "").Rows.Count > 0;
@@ -49,9 +43,7 @@ namespace samm_logica
 
     public static class Perfil
     {
-        /// <summary>
-        /// The client of the user's active contact, 0 when the user is no client's contact.
-        /// </summary>
+        // The client of the user's active contact, 0 when the user is no client's contact.
         public static int f_int_terceroAutenticado(string p_str_idUsuario, string p_str_eid)
         {
             DataTable vDttContacto = tabla.f_dtt_consulta("select id_tercero from ter_contacto where id_usuario = @p0 and active = 1 and eid = @p1", p_str_idUsuario, p_str_eid);
@@ -61,9 +53,7 @@ namespace samm_logica
 
     public static class Sucursal
     {
-        /// <summary>
-        /// " and id in (...)" with the branches of the user's active contact branches.
-        /// </summary>
+        // " and id in (...)" with the branches of the user's active contact branches.
         public static string f_str_filtroXSucursalesAsociadas(int p_int_idUsuario, string p_str_eid)
         {
             DataTable vDttSucursales = tabla.f_dtt_consulta("select distinct id_sucursal from v_ter_contacto_sucursal where ter_contacto_id_usuario = @p0 and active = 1 and (@p1 = '' or eid = @p1)", p_int_idUsuario, p_str_eid);
@@ -79,18 +69,14 @@ namespace samm_logica
 
     public static class Documento
     {
-        /// <summary>
-        /// The next version of a quote: one more than the highest among the quote and the quotes generated from it.
-        /// </summary>
+        // The next version of a quote: one more than the highest among the quote and the quotes generated from it.
         public static int f_int_versionCotizacion(ref doc_documento p_obj_documento, string p_str_eid)
         {
             DataTable vDttVersion = tabla.f_dtt_consulta("select max(c.version) from [doc_documento.cotizacion] c join doc_documento d on d.id = c.id where (d.id = @p0 or d.id_documento = @p0) and (@p1 = '' or d.eid = @p1)", p_obj_documento.a_int_id, p_str_eid);
             return (vDttVersion.Rows[0][0] == DBNull.Value ? 0 : Convert.ToInt32(vDttVersion.Rows[0][0])) + 1;
         }
 
-        /// <summary>
-        /// The date plus the priority's response time in hours.
-        /// </summary>
+        // The date plus the priority's response time in hours.
         public static DateTime f_dat_fechaLimite(int p_int_idPrioridad, DateTime p_dat_fecha, equ_equipo p_obj_equipo)
         {
             return p_dat_fecha.AddHours(new doc_prioridadDocumento(p_int_idPrioridad, -1).a_int_tiempoRespuesta);
@@ -101,12 +87,7 @@ namespace samm_logica
     {
         public static string f_str_campoToComas(DataTable p_dtt_tabla, string p_str_campo, string p_str_separador)
         {
-            List<string> vLstValores = new List<string>();
-            foreach (DataRow vObjFila in p_dtt_tabla.Rows)
-            {
-                vLstValores.Add(Convert.ToString(vObjFila[p_str_campo]));
-            }
-            return string.Join(p_str_separador, vLstValores);
+            return string.Join(p_str_separador, p_dtt_tabla.Rows.Cast<DataRow>().Select(vObjFila => Convert.ToString(vObjFila[p_str_campo])));
         }
     }
 

@@ -10,9 +10,7 @@ namespace samm_web
 {
     public static class web
     {
-        /// <summary>
-        /// The signed-in user, 0 when nobody is signed in.
-        /// </summary>
+        // The signed-in user, 0 when nobody is signed in.
         public static int f_int_usuarioActual()
         {
             return Convert.ToInt32(HttpContext.Current.Session["id_usuario"]);
@@ -23,9 +21,7 @@ namespace samm_web
             return Convert.ToString(HttpContext.Current.Session["empresa"]);
         }
 
-        /// <summary>
-        /// The current company for a table kept per company, else "".
-        /// </summary>
+        // The current company for a table kept per company, else "".
         public static string f_str_empresaActual(string p_str_tabla)
         {
             return samm_logica.Aplicacion.f_bol_tablaMultiempresa(p_str_tabla) ? f_str_empresaActual() : "";
@@ -41,18 +37,14 @@ namespace samm_web
             return Convert.ToString(HttpContext.GetGlobalResourceObject(p_str_archivo, p_str_clave));
         }
 
-        /// <summary>
-        /// True when the current user has the client profile (3).
-        /// </summary>
+        // True when the current user has the client profile (3).
         public static bool f_bln_esCliente()
         {
             return new seg_usuario(f_int_usuarioActual(), f_int_usuarioActual()).a_int_id_perfil == 3;
         }
     }
 
-    /// <summary>
-    /// Base of the forms: the record (id), the generating document (gen) and the state (estado) come from the query.
-    /// </summary>
+    // Base of the forms: the record (id), the generating document (gen) and the state (estado) come from the query.
     public class formularioASCX : UserControl
     {
         public int a_int_idRegistroSeleccionado
@@ -80,23 +72,17 @@ namespace samm_web
         }
     }
 
-    /// <summary>
-    /// The page that holds a document form.
-    /// </summary>
+    // The page that holds a document form.
     public class FormularioDocumento : Page
     {
-        /// <summary>
-        /// The subtype of the type marked as default, 0 when none.
-        /// </summary>
+        // The subtype of the type marked as default, 0 when none.
         public int f_int_subtipoPredeterminado(int p_int_idTipoDocumento)
         {
             DataTable vDttSubtipo = tabla.f_dtt_consulta("select id from doc_subtipoDocumento where id_tipoDocumento = @p0 and predeterminado = 1", p_int_idTipoDocumento);
             return vDttSubtipo.Rows.Count > 0 ? Convert.ToInt32(vDttSubtipo.Rows[0][0]) : 0;
         }
 
-        /// <summary>
-        /// Writes the prefix of the chosen subtype into the text box ("" when none).
-        /// </summary>
+        // Writes the prefix of the chosen subtype into the text box ("" when none).
         public void s_setPrefijo(samm_componentes.buscador p_obj_buscador, TextBox p_obj_prefijo, bool p_bol_opcion1, bool p_bol_opcion2)
         {
             DataTable vDttSubtipo = tabla.f_dtt_consulta("select prefijo from doc_subtipoDocumento where id = @p0", p_obj_buscador.ValorSeleccionado);
