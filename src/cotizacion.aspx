@@ -2,7 +2,7 @@
 <%@ Register TagPrefix="samm" TagName="cotizacion" Src="~/cotizacion.ascx" %>
 <!DOCTYPE html>
 <html>
-<head><title>Cotización</title></head>
+<head><meta charset="utf-8" /><title>Cotización</title></head>
 <body>
     <form runat="server">
         <samm:cotizacion ID="frm" runat="server" />
