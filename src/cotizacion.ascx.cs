@@ -138,7 +138,7 @@ namespace samm_componentes
 
                 }
                 ((samm_web.FormularioDocumento)this.Page).s_setPrefijo(this.bus_subtipoDocumento, this.txt_prefijo, false,true);
-                ((lnk_Documento)this.eqSols).a_ind_idEquipo = -1;
+                this.eqSols.a_ind_idEquipo = -1;
                 // The equipment link list is bound with -1, meaning no equipment is selected yet.
                 this.eqSols.s_enlazar();
             }
@@ -269,7 +269,7 @@ namespace samm_componentes
                     string vStrFiltrAdicional = "";
                     if (!string.IsNullOrEmpty(bus_sucursal.a_str_filtros))
                     {
-                        vStrFiltrAdicional = " and " + (bus_sucursal).a_str_filtros;
+                        vStrFiltrAdicional = " and " + bus_sucursal.a_str_filtros;
                     }
                     // For non-client users, the branch list also keeps only the branches
                     // associated with the user, and any existing filter is added to that.
