@@ -138,7 +138,7 @@ namespace samm_componentes
 
                 }
                 ((samm_web.FormularioDocumento)this.Page).s_setPrefijo(this.bus_subtipoDocumento, this.txt_prefijo, false,true);
-                this.eqSols.a_ind_idEquipo = -1;
+                this.eqSols.a_int_idEquipo = -1;
                 // The equipment link list is bound with -1, meaning no equipment is selected yet.
                 this.eqSols.s_enlazar();
             }
@@ -527,7 +527,7 @@ namespace samm_componentes
         /// </summary>
         public void s_bus_equipo(bool p_bol_llenarControles)
         {
-            this.eqSols.a_ind_idEquipo = bus_equipo.ValorSeleccionado;
+            this.eqSols.a_int_idEquipo = bus_equipo.ValorSeleccionado;
             this.eqSols.s_enlazar();
             if (p_bol_llenarControles)
             {

@@ -266,7 +266,7 @@ namespace samm_componentes
             DisplayMode = BulletedListDisplayMode.HyperLink;
         }
 
-        public int a_ind_idEquipo
+        public int a_int_idEquipo
         {
             get { return (int?)ViewState["idEquipo"] ?? -1; }
             set { ViewState["idEquipo"] = value; }
@@ -275,7 +275,7 @@ namespace samm_componentes
         public void s_enlazar()
         {
             Items.Clear();
-            foreach (DataRow vObjFila in tabla.f_dtt_consulta("select id, numero from doc_documento where id in (select id from [doc_documento.solicitud] where id_equipo = @p0)", a_ind_idEquipo).Rows)
+            foreach (DataRow vObjFila in tabla.f_dtt_consulta("select id, numero from doc_documento where id in (select id from [doc_documento.solicitud] where id_equipo = @p0)", a_int_idEquipo).Rows)
             {
                 Items.Add(new ListItem(Convert.ToString(vObjFila["numero"]), "cotizacion.aspx?gen=" + vObjFila["id"]));
             }
