@@ -100,10 +100,10 @@ namespace samm_componentes
                 }
                 else if (vObjDocAcuerdo.a_int_id_tipodocumento() == (int)(samm_logica.enu_tipoDocumento.Solicitud))
                 {
-                    doc_documento_solicitud vObjOt = new doc_documento_solicitud(a_int_idDocumentoGen, samm_web.web.f_int_usuarioActual());
+                    doc_documento_solicitud vObjSolicitud = new doc_documento_solicitud(a_int_idDocumentoGen, samm_web.web.f_int_usuarioActual());
                     bus_sucursal.s_enlazar();
-                    bus_sucursal.ValorSeleccionado = vObjOt.a_int_id_sucursal;
-                    bus_equipo.ValorSeleccionado = vObjOt.a_int_id_equipo;
+                    bus_sucursal.ValorSeleccionado = vObjSolicitud.a_int_id_sucursal;
+                    bus_equipo.ValorSeleccionado = vObjSolicitud.a_int_id_equipo;
                     bus_equipo.s_enlazar();
                 }
                 else if (vObjDocAcuerdo.a_int_id_tipodocumento() == (int)(samm_logica.enu_tipoDocumento.Cotizacion))
@@ -391,14 +391,14 @@ namespace samm_componentes
             string varFiltro = "1 = 1";
             if (samm_logica.Sucursal.f_bol_esComercial_esCotClientesAsociados(samm_web.web.f_int_usuarioActual(), samm_web.web.f_str_empresaActual()))
             {
-                DataTable dttTareas = ter_contacto_sucursal.f_dttter_contacto_sucursales("ter_contacto_id_usuario = " + samm_web.web.f_int_usuarioActual() + " and active=1", "id_sucursal", "distinct id_sucursal",samm_logica.Aplicacion.f_bol_tablaMultiempresa("ter_sucursal")?samm_web.web.f_str_empresaActual():"");
-                if (dttTareas.Rows.Count <= 0)
+                DataTable vDttSucursales = ter_contacto_sucursal.f_dttter_contacto_sucursales("ter_contacto_id_usuario = " + samm_web.web.f_int_usuarioActual() + " and active=1", "id_sucursal", "distinct id_sucursal",samm_logica.Aplicacion.f_bol_tablaMultiempresa("ter_sucursal")?samm_web.web.f_str_empresaActual():"");
+                if (vDttSucursales.Rows.Count <= 0)
                 {
-                    dttTareas = ter_contacto_sucursal.f_dttter_contacto_sucursales(" ter_contacto_id_tercero in (select id_tercero from ter_contacto where id_usuario =  " + samm_web.web.f_int_usuarioActual() + " and active=1) ", "id_sucursal", "distinct id_sucursal", samm_logica.Aplicacion.f_bol_tablaMultiempresa("ter_sucursal") ? samm_web.web.f_str_empresaActual() : "");
+                    vDttSucursales = ter_contacto_sucursal.f_dttter_contacto_sucursales(" ter_contacto_id_tercero in (select id_tercero from ter_contacto where id_usuario =  " + samm_web.web.f_int_usuarioActual() + " and active=1) ", "id_sucursal", "distinct id_sucursal", samm_logica.Aplicacion.f_bol_tablaMultiempresa("ter_sucursal") ? samm_web.web.f_str_empresaActual() : "");
                 }
-                if (dttTareas.Rows.Count > 0)
+                if (vDttSucursales.Rows.Count > 0)
                 {
-                    varFiltro = p_str_columna + " in (" + samm_logica.Miscelanea.f_str_campoToComas(dttTareas, "id_sucursal", ",") + ")";
+                    varFiltro = p_str_columna + " in (" + samm_logica.Miscelanea.f_str_campoToComas(vDttSucursales, "id_sucursal", ",") + ")";
                 }
             }
             res = varFiltro;
