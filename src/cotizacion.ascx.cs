@@ -339,19 +339,17 @@ namespace samm_componentes
         /// </summary>
         public void s_llenarcontroles(ter_tercero p_obj)
         {
-            ter_tercero vObj_Adicion = p_obj;
-            this.txt_contacto.Text = vObj_Adicion.a_str_contacto;
-            this.txt_email.Text = vObj_Adicion.a_str_email;
-            if (vObj_Adicion.a_int_id_estadoTercero > (int)(samm_logica.enu_estadoTercero.Habilitado))
+            this.txt_contacto.Text = p_obj.a_str_contacto;
+            this.txt_email.Text = p_obj.a_str_email;
+            if (p_obj.a_int_id_estadoTercero > (int)(samm_logica.enu_estadoTercero.Habilitado))
             {
-                lbl_clienteBloqueado.Text = samm_web.web.f_str_textoDesdeArchivoRecurso("res_etiquetas_ort", "clienteBloqueado") + new ter_estadoTercero(vObj_Adicion.a_int_id_estadoTercero, -1).a_str_estadoTercero;
+                lbl_clienteBloqueado.Text = samm_web.web.f_str_textoDesdeArchivoRecurso("res_etiquetas_ort", "clienteBloqueado") + new ter_estadoTercero(p_obj.a_int_id_estadoTercero, -1).a_str_estadoTercero;
                 lbl_clienteBloqueado.Visible = true;
             }
             else
             {
                 lbl_clienteBloqueado.Visible = false;
             }
-            vObj_Adicion = null;
             if (txt_contacto.Text == "")
             {
                 DataTable dt = ter_contacto.f_dttter_contactos("(seg_usuario_id_perfil=3 or id_usuario=0) and id_tercero=" + bus_tercero_cliente.ValorSeleccionado, "", "", samm_web.web.f_str_empresaActual("ter_contacto"));
@@ -376,10 +374,8 @@ namespace samm_componentes
         /// </summary>
         private DateTime f_dat_fechaLimite(int p_int_idPrioridad, DateTime p_dat_fecha)
         {
-            DateTime res;
             doc_prioridadDocumento vObjPrioridad = new doc_prioridadDocumento(p_int_idPrioridad, samm_web.web.f_int_usuarioActual());
-            res = p_dat_fecha.AddHours(vObjPrioridad.a_int_tiempoRespuesta);
-            return res;
+            return p_dat_fecha.AddHours(vObjPrioridad.a_int_tiempoRespuesta);
         }
         /// <summary>
         /// Returns "columna in (...)" with the branches associated with a commercial user, else
@@ -387,7 +383,6 @@ namespace samm_componentes
         /// </summary>
         private string f_str_filtroSucursal(string p_str_columna)
         {
-            string res;
             string varFiltro = "1 = 1";
             if (samm_logica.Sucursal.f_bol_esComercial_esCotClientesAsociados(samm_web.web.f_int_usuarioActual(), samm_web.web.f_str_empresaActual()))
             {
@@ -401,8 +396,7 @@ namespace samm_componentes
                     varFiltro = p_str_columna + " in (" + samm_logica.Miscelanea.f_str_campoToComas(vDttSucursales, "id_sucursal", ",") + ")";
                 }
             }
-            res = varFiltro;
-            return res;
+            return varFiltro;
         }
         protected void rbl_esAIU_SelectedIndexChanged(object sender, EventArgs e)
         {
@@ -457,26 +451,22 @@ namespace samm_componentes
         /// </summary>
         public void s_llenarcontroles(equ_equipo p_obj)
         {
-            equ_equipo vObj_Adicion = p_obj;
             if (bus_sucursal.ValorSeleccionado == -1)
             {
-                bus_sucursal.ValorSeleccionado = vObj_Adicion.a_int_id_sucursal;
+                bus_sucursal.ValorSeleccionado = p_obj.a_int_id_sucursal;
             }
             if (bus_tercero_cliente.ValorSeleccionado == -1)
             {
-                bus_tercero_cliente.ValorSeleccionado = vObj_Adicion.a_int_id_tercero;
+                bus_tercero_cliente.ValorSeleccionado = p_obj.a_int_id_tercero;
             }
-            this.txt_contacto.Text = vObj_Adicion.a_str_nombreContacto;
+            this.txt_contacto.Text = p_obj.a_str_nombreContacto;
             bus_tercero_proveedor.ValorSeleccionado = samm_logica.Equipo.f_int_terceroServicio(p_obj);
-            vObj_Adicion = null;
         }
         public void s_llenarcontroles(ter_contacto p_obj)
         {
-            ter_contacto vObj_Adicion = p_obj;
-            this.txt_contacto.Text = vObj_Adicion.a_str_contacto;
-            this.txt_cargo.Text = vObj_Adicion.a_str_cargo;
-            this.txt_email.Text = vObj_Adicion.a_str_email;
-            vObj_Adicion = null;
+            this.txt_contacto.Text = p_obj.a_str_contacto;
+            this.txt_cargo.Text = p_obj.a_str_cargo;
+            this.txt_email.Text = p_obj.a_str_email;
         }
         protected void bus_equipo_seleccionar(object sender, EventArgs e)
         {
@@ -497,8 +487,7 @@ namespace samm_componentes
             // Single &, so all three conditions are always evaluated.
             if (a_int_idRegistroSeleccionado == 0 & bus_sucursal.ValorSeleccionado > 0 & (a_enu_estadoFormulario == samm_logica.enu_estadoFormulario.Adicion || a_enu_estadoFormulario == samm_logica.enu_estadoFormulario.Consulta))
             {
-                ter_sucursal vObj_Adicion = new ter_sucursal(bus_sucursal.ValorSeleccionado, -1);
-                s_llenarcontroles(vObj_Adicion);
+                s_llenarcontroles(new ter_sucursal(bus_sucursal.ValorSeleccionado, -1));
             }
             else
             {
